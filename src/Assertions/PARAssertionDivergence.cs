@@ -2,7 +2,6 @@ using PAT.Common.Classes.ModuleInterface;
 using PAT.PAR.LTS;
 using PAT.Common.Classes.SemanticModels.LTS.Assertion;
 using PAT.Common.Classes.Expressions.ExpressionClass;
-using PAT.Common.Ultility;
 
 namespace PAT.PAR.Assertions
 {

@@ -1,7 +1,6 @@
 using PAT.Common.Classes.ModuleInterface;
 using PAT.Common.Classes.SemanticModels.LTS.Assertion;
 using PAT.Common.Classes.SemanticModels.LTS;
-using PAT.Common.Classes.SemanticModels.Efficiency;
 
 using PAT.PAR.LTS;
 

@@ -6,7 +6,6 @@ using PAT.Common.Classes.ModuleInterface;
 using PAT.Common.Classes.SemanticModels.LTS;
 using PAT.PAR.LTS;
 using PAT.Common.Classes.Expressions.ExpressionClass;
-using PAT.Common.Classes.BA;
 
 namespace PAT.PAR.Assertions
 {

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Text;
 using PAT.Common.Classes.ModuleInterface;
 using PAT.PAR.LTS;
 using PAT.Common.Classes.SemanticModels.LTS.Assertion;
@@ -7,6 +9,8 @@ namespace PAT.PAR.Assertions
     public class PARSynthesisReachability : AssertionReachability
     {
         DefinitionRef Process;
+        /// <summary>The clock-free constraints of the reachable states where the condition holds.</summary>
+        List<Constraint> Constraints = new List<Constraint>();
         public PARSynthesisReachability(DefinitionRef processDef, string reachableState)
             : base(reachableState)
         {
@@ -42,7 +46,49 @@ namespace PAT.PAR.Assertions
         /// </summary>
         public override void RunVerification()
         {
-           
+            Dictionary<string, PARConfiguration> visited = new Dictionary<string, PARConfiguration>();
+            HashSet<string> found = new HashSet<string>();
+            Queue<PARConfiguration> pending = new Queue<PARConfiguration>();
+            PARConfiguration init = InitialStep as PARConfiguration;
+            pending.Enqueue(init);
+            visited.Add(init.GetID(), init);
+            Constraints = new List<Constraint>();
+            int transitions = 0;
+            while (pending.Count != 0)
+            {
+                PARConfiguration s = pending.Dequeue();
+                if (Holds(s))
+                {
+                    Constraint parameters = s.TheConstraint.HideAllClocks();
+                    if (found.Add(parameters.ToString()))
+                        Constraints.Add(parameters);
+                }
+                foreach (PARConfiguration next in s.MakeOneMove())
+                {
+                    transitions++;
+                    string id = next.GetID();
+                    if (visited.ContainsKey(id)) continue;
+                    visited.Add(id, next);
+                    pending.Enqueue(next);
+                }
+            }
+            VerificationOutput.VerificationResult = Constraints.Count != 0 ? VerificationResultType.VALID : VerificationResultType.INVALID;
+            VerificationOutput.NoOfStates = visited.Count;
+            VerificationOutput.Transitions = transitions;
+        }
+
+        public override string GetResultString()
+        {
+            StringBuilder sb = new StringBuilder(base.GetResultString());
+            sb.AppendLine();
+            sb.AppendLine("Parameter constraints of the reachable states where " + ReachableStateLabel + " holds:");
+            int j = 1;
+            foreach (Constraint c in Constraints)
+            {
+                sb.AppendLine(j + ") " + c.ToString());
+                j++;
+            }
+            return sb.ToString();
         }
 
     }

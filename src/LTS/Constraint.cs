@@ -628,9 +628,7 @@ namespace PAT.PAR.LTS
             for (byte i = 0; i < NbParameters; i++)
             {
                 string parameter = ParameterNames[i];
-                // Plain string Replace also matches prefixes. With 11 or more variables, "##1" is
-                // replaced inside "##10" too, so names can end up mangled.
-                res = res.Replace(STRING_VAR_NAME_TMP + i, parameter);
+                res = ReplaceWholeNumber(res, STRING_VAR_NAME_TMP + i, parameter);
             }
 
             // Then clock names
@@ -641,13 +639,22 @@ namespace PAT.PAR.LTS
                     byte clockIDForConstraint = ClockIdForConstraint(clockID);
                     // Only clocks in ClockList get names. Clock variables present in the
                     // polyhedron but not in the list keep the ## prefix.
-                    res = res.Replace(STRING_VAR_NAME_TMP + clockIDForConstraint,
+                    res = ReplaceWholeNumber(res, STRING_VAR_NAME_TMP + clockIDForConstraint,
                         ClockToString(clockID));
 
                 }
             }
 
             return res;
+        }
+
+
+        /// <summary>
+        /// Replaces name where no digit follows it, so "##1" is not replaced inside "##10".
+        /// </summary>
+        static string ReplaceWholeNumber(string text, string name, string replacement)
+        {
+            return Regex.Replace(text, Regex.Escape(name) + "(?!\\d)", replacement.Replace("$", "$$"));
         }
 
 

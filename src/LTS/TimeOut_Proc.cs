@@ -441,15 +441,16 @@ public sealed class PARWaituntilProcess : PARProcess
             if (p.Event == "terminate")
             {
                 // Each branch clones the constraint, so the two bounds on the clock do not mix.
+                Constraint waitingConstraint = p.TheConstraint;
                 Constraint p2Constraint = p.TheConstraint.Clone();
                 p2Constraint.AddParInequality(TimerID, TimerOperationType.GreaterThanOrEqualTo, parS);
                 p.TheConstraint = p2Constraint;
                 finalResuoits.Add(p);
 
 
-                // This clone is taken after p.TheConstraint was replaced, so the waiting branch
-                // also carries the at-least bound from the line above.
-                p2Constraint = p.TheConstraint.Clone();
+                // The waiting branch is cloned from the step as it was, without the at-least bound
+                // from the line above.
+                p2Constraint = waitingConstraint.Clone();
 
                 Console.Out.WriteLine("About to add PAR inequality in WaitUntilProcess");
                 p2Constraint.AddParInequality(TimerID, TimerOperationType.LessThanOrEqualTo, parS);

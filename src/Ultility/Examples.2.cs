@@ -3,7 +3,7 @@ using System.Text;
 
 namespace PAT.PAR.Ultility
 {
-    public class Examples
+    public partial class Examples
     {
         /// <summary>
         /// Builds the light controller model with a button, a dimmer and a motion detector, plus

@@ -9,7 +9,7 @@ namespace PAT.PAR.Ultility
     /// string and keeps no state, so repeated calls always give the same text for the same
     /// arguments.
     /// </summary>
-    public class Examples
+    public partial class Examples
     {
         /// <summary>
         /// Builds a model that exercises the DBM library with two identical timer sets, first each
