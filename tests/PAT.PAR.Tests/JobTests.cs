@@ -58,6 +58,7 @@ namespace PAT.PAR.Tests
             Assert.Contains("P() deadlockfree) is NOT valid", Run(new PARAssertionDeadLock(P())).GetResultString());
             Assert.Contains("S() deadlockfree) is VALID", Run(new PARAssertionDeadLock(Define("S", new Skip()))).GetResultString());
             Assert.Contains("S() nonterminating) is NOT valid", Run(new PARAssertionDeadLock(Define("S", new Skip()), true)).GetResultString());
+            Assert.Contains("Q() nonterminating) is VALID", Run(new PARAssertionDeadLock(Q(), true)).GetResultString());
         }
 
         [Fact]
