@@ -77,7 +77,7 @@ static int Highest(const Constraint& c)
 static Linear_Expression Expression(const Constraint& c)
 {
     Linear_Expression e(c.inhomogeneous_term());
-    for (int i = 0; i <= Highest(c); i++)
+    for (int i = 0, highest = Highest(c); i <= highest; i++)
         e += c.coefficient(Variable(i)) * Variable(i);
     return e;
 }
@@ -86,7 +86,7 @@ static Linear_Expression Expression(const Constraint& c)
 static Coefficient Value(const Constraint& c, const int* pi0)
 {
     Coefficient value = c.inhomogeneous_term();
-    for (int i = 0; i <= Highest(c); i++)
+    for (int i = 0, highest = Highest(c); i <= highest; i++)
         value += c.coefficient(Variable(i)) * pi0[i];
     return value;
 }
@@ -216,7 +216,8 @@ int Incompatible(Poly* p, int random, int* pi0, int n, Poly* negated)
     std::vector<Constraint> violated;
     for (const Constraint& c : p->minimized_constraints())
     {
-        if (Highest(c) < 0 || Highest(c) >= n) continue;
+        int highest = Highest(c);
+        if (highest < 0 || highest >= n) continue;
         Coefficient value = Value(c, pi0);
         bool holds = c.is_equality() ? value == 0 : (c.is_strict_inequality() ? value > 0 : value >= 0);
         if (!holds) violated.push_back(c);
