@@ -64,15 +64,13 @@ namespace PAT.PAR.Assertions
 
         public int[] ValuationToIntArray()
         {
-            // Positions follow the order of ParameterValuation, which is the order Incompatible
-            // receives the reference values in.
+            // Each value goes to its parameter's position in Specification.Parameters, the numbering
+            // that Incompatible reads, whatever order ParameterValuation lists them in.
             int[] array = new int[ParameterValuation.Count];
-            int i = 0;
             foreach (KeyValuePair<String, Expression> kvp in ParameterValuation)
             {
                 int valuation = Convert.ToInt32(kvp.Value.ToString());
-                array[i] = valuation;
-                i++;
+                array[Specification.Parameters.IndexOf(kvp.Key)] = valuation;
             }
             return array;
         }

@@ -51,8 +51,8 @@ namespace PAT.Common.Classes.SemanticModels.LTS.Assertion
         }
     }
 
-    /// <summary>INVALID when a reachable state has no successor and was not reached by "terminate";
-    /// with the nontermination flag, when any reachable state has no successor.</summary>
+    /// <summary>INVALID when a reachable state has no successor and some transition other than
+    /// "terminate" leads into it; with the nontermination flag, when any reachable state has no successor.</summary>
     public abstract class AssertionDeadLock : AssertionBase
     {
         protected bool IsNontermination;
@@ -64,9 +64,15 @@ namespace PAT.Common.Classes.SemanticModels.LTS.Assertion
         public override void RunVerification()
         {
             VerificationOutput.VerificationResult = VerificationResultType.VALID;
+            // States without successors, and states that a transition other than "terminate" enters.
+            HashSet<string> stuck = new HashSet<string>(), entered = new HashSet<string>();
             Explore((state, successors) =>
             {
-                if (successors.Count != 0 || (!IsNontermination && state.Event == "terminate")) return true;
+                bool deadlock = successors.Count == 0 && (IsNontermination || state.Event != "terminate" || entered.Contains(state.GetID()));
+                if (successors.Count == 0) stuck.Add(state.GetID());
+                foreach (string id in successors.Where(s => s.Event != "terminate").Select(s => s.GetID()))
+                    deadlock |= entered.Add(id) && stuck.Contains(id);
+                if (!deadlock) return true;
                 VerificationOutput.VerificationResult = VerificationResultType.INVALID;
                 return false;
             });

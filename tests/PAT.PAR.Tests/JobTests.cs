@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using Microsoft.Win32;
 using PAT.Common.Classes.Expressions.ExpressionClass;
@@ -19,9 +20,9 @@ namespace PAT.PAR.Tests
     /// <summary>Each job run as the host runs it: construct, Initialize, RunVerification, GetResultString.</summary>
     public class JobTests
     {
-        static List<KeyValuePair<string, Expression>> Reference(int value)
+        static List<KeyValuePair<string, Expression>> Reference(params (string name, int value)[] values)
         {
-            return new List<KeyValuePair<string, Expression>> { new KeyValuePair<string, Expression>("p", new IntConstant(value)) };
+            return values.Select(v => new KeyValuePair<string, Expression>(v.name, new IntConstant(v.value))).ToList();
         }
 
         [Theory]
@@ -29,14 +30,20 @@ namespace PAT.PAR.Tests
         [InlineData("Without state equivalence reduction")]
         public void InverseMethodFindsTheConstraintOfTheReferenceValuation(string engine)
         {
-            string below = Run(new PARInverseMethod(P(), Reference(3)), engine).GetResultString();
+            string below = Run(new PARInverseMethod(P(), Reference(("p", 3))), engine).GetResultString();
             Assert.Contains("    0 <= p\n& p < 5\n", below);
             Assert.EndsWith("Inequalities added by IM:\r\n1)     p < 5\r\n".Replace("\r\n", Environment.NewLine), below);
 
-            string above = Run(new PARInverseMethod(P(), Reference(7)), engine).GetResultString();
+            string above = Run(new PARInverseMethod(P(), Reference(("p", 7))), engine).GetResultString();
             Assert.Contains("    5 <= p" + Environment.NewLine, above);
             Assert.EndsWith("Inequalities added by IM:" + Environment.NewLine, above);
             Assert.Contains(engine.ToLower(), above);
+
+            // W() = ((Skip waituntil[a]) within[b]) terminates only when a <= b. The values are listed
+            // out of declaration order, as a model text may write them.
+            DefinitionRef w = Define("W", new PARWithinProcess(new PARWaituntilProcess(new Skip(), new Variable("a"), 0), new Variable("b"), 0));
+            Assert.Contains("& a <= b\n", Run(new PARInverseMethod(w, Reference(("b", 4), ("a", 2))), engine, Spec("a", "b")).GetResultString());
+            Assert.Contains("& b < a\n", Run(new PARInverseMethod(w, Reference(("b", 2), ("a", 4))), engine, Spec("a", "b")).GetResultString());
         }
 
         [Fact]
@@ -56,6 +63,8 @@ namespace PAT.PAR.Tests
         {
             // P's timeout leads, by a silent step, to a stuck Stop; Skip only terminates.
             Assert.Contains("P() deadlockfree) is NOT valid", Run(new PARAssertionDeadLock(P())).GetResultString());
+            // The timeout's Stop has the same ID as the Stop that Skip's "terminate" reaches first.
+            Assert.Contains("T() deadlockfree) is NOT valid", Run(new PARAssertionDeadLock(Define("T", new TimeOutProcess(new Skip(), new Stop(), new IntConstant(5), 0)))).GetResultString());
             Assert.Contains("S() deadlockfree) is VALID", Run(new PARAssertionDeadLock(Define("S", new Skip()))).GetResultString());
             Assert.Contains("S() nonterminating) is NOT valid", Run(new PARAssertionDeadLock(Define("S", new Skip()), true)).GetResultString());
             Assert.Contains("Q() nonterminating) is VALID", Run(new PARAssertionDeadLock(Q(), true)).GetResultString());

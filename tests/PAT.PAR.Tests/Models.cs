@@ -40,9 +40,9 @@ namespace PAT.PAR.Tests
             return new DefinitionRef(q);
         }
 
-        public static T Run<T>(T assertion, string engine = null) where T : AssertionBase
+        public static T Run<T>(T assertion, string engine = null, Specification spec = null) where T : AssertionBase
         {
-            assertion.Initialize(Spec());
+            assertion.Initialize(spec ?? Spec());
             assertion.SelectedEngineName = engine;
             assertion.RunVerification();
             return assertion;
