@@ -45,13 +45,18 @@ namespace PAT.PAR.GUI
                 // Any per-user Explorer choice for .rts is removed first, so the class association
                 // written below is the one Explorer uses.
                 if (b4 != null)
+                {
+                    b4.Close();
                     Registry.CurrentUser.DeleteSubKeyTree(@"Software\Microsoft\Windows\CurrentVersion\Explorer\FileExts\.rts");
+                }
 
-                Registry.ClassesRoot.CreateSubKey(".rts").SetValue("", "RTS", RegistryValueKind.String);
+                using (RegistryKey rts = Registry.ClassesRoot.CreateSubKey(".rts"))
+                    rts.SetValue("", "RTS", RegistryValueKind.String);
 
                 // %1 is quoted so a file path containing spaces reaches the program as one
                 // argument.
-                Registry.ClassesRoot.CreateSubKey(@".rts\shell\open\command").SetValue("", Application.ExecutablePath + " \"%1\"", RegistryValueKind.String);
+                using (RegistryKey command = Registry.ClassesRoot.CreateSubKey(@".rts\shell\open\command"))
+                    command.SetValue("", Application.ExecutablePath + " \"%1\"", RegistryValueKind.String);
 
             }
             else
@@ -60,7 +65,10 @@ namespace PAT.PAR.GUI
                 RegistryKey b1 = Registry.ClassesRoot.OpenSubKey(".rts");
 
                 if (b1 != null)
+                {
+                    b1.Close();
                     Registry.ClassesRoot.DeleteSubKeyTree(".rts");
+                }
             }
         }
 

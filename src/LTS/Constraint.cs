@@ -366,7 +366,10 @@ namespace PAT.PAR.LTS
         {
             if (HasNoClocks())
             {
-                return Clone();
+                // Nothing to project, but the result still holds no clock.
+                Constraint l_ret = Clone();
+                l_ret.ClockList = new List<byte>();
+                return l_ret;
             }
             else
             {

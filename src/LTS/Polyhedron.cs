@@ -94,6 +94,7 @@ namespace PAT.PAR.LTS
         public Polyhedron FalsePolyhedron() {
             // Returns a new instance and leaves this one unchanged.
             Polyhedron p = new Polyhedron();
+            Free(p.poly);
             p.poly = FalseConstraint();
 
             return p;
@@ -132,6 +133,7 @@ namespace PAT.PAR.LTS
         {
             // The copy owns its own native handle and must be disposed separately from this one.
             Polyhedron p = new Polyhedron();
+            Free(p.poly);
             p.poly = Clone(poly);
             return p;
         }

@@ -464,6 +464,8 @@ public sealed class PARWaituntilProcess : PARProcess
             }
             else
             {
+                // Any other step of Process keeps the wait-until around its successor.
+                p.Process = new PARWaituntilProcess(p.Process, Parameter, TimerID);
                 finalResuoits.Add(p);
             }
         }

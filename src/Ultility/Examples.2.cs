@@ -348,7 +348,7 @@ namespace PAT.PAR.Ultility
             content.AppendLine("\t\t\t\t\t\tred, \tyellow, yellow,");
             content.AppendLine("red, \tblue, \tgreen,\twhite,\tred,\torange,\tblue,\torange,\torange,");
             content.AppendLine("blue, \tblue, \tblue,\torange,\torange,\twhite,\torange,\twhite,\tred,");
-            content.AppendLine("orange, blue, \twhite,\torange,\twhite,\tred,\tyellow,\tred,\torange,");
+            content.AppendLine("orange, blue, \twhite,\torange,\twhite,\tred,\tyellow,\tred,\tyellow,");
             content.AppendLine("\t\t\t\t\t\tgreen, \tgreen, \twhite, ");
             content.AppendLine("\t\t\t\t\t\tyellow, yellow, white,");
             content.AppendLine("\t\t\t\t\t\twhite, \tyellow, blue,");
@@ -362,7 +362,7 @@ namespace PAT.PAR.Ultility
             content.AppendLine("\t\t\t\t\t\tred, \tyellow, yellow,");
             content.AppendLine("red, \tblue, \tgreen,\twhite,\tred,\torange,\tblue,\torange,\torange,");
             content.AppendLine("blue, \tblue, \tblue,\torange,\torange,\twhite,\torange,\twhite,\tred,");
-            content.AppendLine("orange, blue, \twhite,\torange,\twhite,\tred,\tyellow,\tred,\torange,");
+            content.AppendLine("orange, blue, \twhite,\torange,\twhite,\tred,\tyellow,\tred,\tyellow,");
             content.AppendLine("\t\t\t\t\t\tgreen, \tgreen, \twhite, ");
             content.AppendLine("\t\t\t\t\t\tyellow, yellow, white,");
             content.AppendLine("\t\t\t\t\t\twhite, \tyellow, blue,");

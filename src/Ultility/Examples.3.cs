@@ -380,7 +380,7 @@ namespace PAT.PAR.Ultility
             b.AppendLine("		ifb(m2 == 0){");
             b.AppendLine("			b1{m2 = 1} -> (");
             b.AppendLine("			/* N1 */");
-            b.AppendLine("			Wait[d12]; b1{m3 = 0} -> (");
+            b.AppendLine("			Wait[d12]; b1{m2 = 0} -> (");
             b.AppendLine("			/* P1 */");
             b.AppendLine("			ifb(m4 == 0){");
             b.AppendLine("			b1{m4 = 1} ->(");

@@ -133,8 +133,9 @@ namespace PAT.PAR.Ultility
             paceMaker.AppendLine("                                       }");
             paceMaker.AppendLine("                                       if(interval < newInterval){");
             // Lengthening uses RecoveryTime, ten times ReactionTime, so the rate falls back more
-            // slowly than it rises.
-            paceMaker.AppendLine("                                               interval = interval + interval *  (LRI - MSI)/RecoveryTime;");
+            // slowly than it rises. The step is rounded up, so it is at least 1 even below an
+            // interval of 600, where interval * 500 / 300000 alone would be 0.
+            paceMaker.AppendLine("                                               interval = interval + (interval *  (LRI - MSI) + RecoveryTime - 1)/RecoveryTime;");
             // Clamps the lengthening step at the target, for the same reason as the shortening
             // step.
             paceMaker.AppendLine("                                               if (interval > newInterval) interval = newInterval;");

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using Microsoft.Win32;
 using PAT.Common.Classes.Expressions.ExpressionClass;
@@ -169,6 +170,16 @@ namespace PAT.PAR.Tests
             Assert.Contains("Heart() =", Examples.LoadTimedPaceMaker());
             Assert.Contains("//the button class", Examples.LoadLightControlSystem());
             Assert.NotEqual(Examples.LoadParFischer(2, 1, 2), Examples.LoadParFischer(3, 1, 2));
+
+            // The cube starts with nine facelets of each colour, and each job frees every machine it takes.
+            string cube = Examples.LoadRubiksCube();
+            int start = cube.IndexOf("var Cubix = [");
+            string cubix = cube.Substring(start, cube.IndexOf("];", start) - start);
+            foreach (string colour in new[] { "white", "yellow", "red", "blue", "green", "orange" })
+                Assert.Equal(9, Regex.Matches(cubix, colour).Count);
+            string jobShop = Examples.LoadJobShop();
+            for (int m = 1; m <= 4; m++)
+                Assert.Equal(Regex.Matches(jobShop, "m" + m + " = 1}").Count, Regex.Matches(jobShop, "m" + m + " = 0}").Count);
         }
 
         [Fact]

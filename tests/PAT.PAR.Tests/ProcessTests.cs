@@ -42,6 +42,10 @@ namespace PAT.PAR.Tests
             PARConfiguration[] end = Successors(next[1]);
             Assert.Equal("terminate", end.Single().Event);
             Assert.Equal("Stop", end[0].Process.ToString());
+
+            // A step of the inner process before it terminates keeps the wait-until around it.
+            PARConfiguration timedOut = Successors(Initial(new PARWaituntilProcess(new TimeOutProcess(new Stop(), new Skip(), new IntConstant(1), 0), new Variable("p"), 0))).Single();
+            Assert.Equal("(Skip waituntil[p]x1)", timedOut.Process.ToString());
         }
 
         [Fact]
