@@ -21,10 +21,10 @@ namespace PAT.PAR.Assertions
         public override void Initialize(SpecificationBase spec)
         {
             base.Initialize(spec);
-            // spec must be a PAR Specification, otherwise s2 is null on the next line.
-            Specification s2 = spec as Specification;
+            // spec must be a PAR Specification, otherwise specification is null on the next line.
+            Specification specification = spec as Specification;
             // The condition is looked up by its label before PARAssertion.Initialize runs.
-            ReachableStateCondition = s2.DeclarationDatabase[ReachableStateLabel];
+            ReachableStateCondition = specification.DeclarationDatabase[ReachableStateLabel];
             PARAssertion.Initialize(this, Process, spec);
         }
             

@@ -40,13 +40,13 @@ namespace PAT.PAR.GUI
             {
                 //open
                 // delete this first
-                RegistryKey b4 = Registry.CurrentUser.OpenSubKey(@"Software\Microsoft\Windows\CurrentVersion\Explorer\FileExts\.rts");
+                RegistryKey explorerFileExt = Registry.CurrentUser.OpenSubKey(@"Software\Microsoft\Windows\CurrentVersion\Explorer\FileExts\.rts");
 
                 // Any per-user Explorer choice for .rts is removed first, so the class association
                 // written below is the one Explorer uses.
-                if (b4 != null)
+                if (explorerFileExt != null)
                 {
-                    b4.Close();
+                    explorerFileExt.Close();
                     Registry.CurrentUser.DeleteSubKeyTree(@"Software\Microsoft\Windows\CurrentVersion\Explorer\FileExts\.rts");
                 }
 
@@ -62,11 +62,11 @@ namespace PAT.PAR.GUI
             else
             {
                 // delete if exist
-                RegistryKey b1 = Registry.ClassesRoot.OpenSubKey(".rts");
+                RegistryKey rtsClass = Registry.ClassesRoot.OpenSubKey(".rts");
 
-                if (b1 != null)
+                if (rtsClass != null)
                 {
-                    b1.Close();
+                    rtsClass.Close();
                     Registry.ClassesRoot.DeleteSubKeyTree(".rts");
                 }
             }

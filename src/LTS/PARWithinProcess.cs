@@ -31,10 +31,10 @@ namespace PAT.PAR.LTS
 
         public override List<PARConfiguration> MoveOneStep(PARConfiguration eStep)
         {
-            string parameterInequality = Parameter.ToString();
+            string parameterName = Parameter.ToString();
             // eStep is changed before the inner step, so every successor carries TimerID <=
             // Parameter.
-            eStep.AddParInequality(TimerID, TimerOperationType.LessThanOrEqualTo, parameterInequality);
+            eStep.AddParInequality(TimerID, TimerOperationType.LessThanOrEqualTo, parameterName);
 
             List<PARConfiguration> result = FirstProcess.MoveOneStep(eStep);
             foreach (PARConfiguration aStep in result)
@@ -98,30 +98,30 @@ namespace PAT.PAR.LTS
 
         public override PARProcess SetTimer(byte timerID, ClockInfo clocks)
         {
-            PARProcess newRight = FirstProcess.SetTimer(timerID, clocks);
-            string parameterInequality = Parameter.ToString();
+            PARProcess untimedFirstProc = FirstProcess.SetTimer(timerID, clocks);
+            string parameterName = Parameter.ToString();
 
-            if (newRight != null)
+            if (untimedFirstProc != null)
             {
                 // An already assigned TimerID is kept and the offered timerID is ignored. In every
                 // branch the parameter inequality is registered on clocks.
                 if (TimerID != 0)
                 {
-                    clocks.AddParInequality(TimerID, parameterInequality);
-                    return new PARWithinProcess(newRight, Parameter, TimerID);
+                    clocks.AddParInequality(TimerID, parameterName);
+                    return new PARWithinProcess(untimedFirstProc, Parameter, TimerID);
                 }
-                clocks.AddParInequality(timerID, parameterInequality);
-                return new PARWithinProcess(newRight, Parameter, timerID);
+                clocks.AddParInequality(timerID, parameterName);
+                return new PARWithinProcess(untimedFirstProc, Parameter, timerID);
             }
 
             // When the inner process returns null and a timer is already set, null is returned
             // too, but only after the inequality is registered.
             if (TimerID != 0)
             {
-                clocks.AddParInequality(TimerID, parameterInequality);
+                clocks.AddParInequality(TimerID, parameterName);
                 return null;
             }
-            clocks.AddParInequality(timerID, parameterInequality);
+            clocks.AddParInequality(timerID, parameterName);
             return new PARWithinProcess(FirstProcess, Parameter, timerID);
         }
 

@@ -430,7 +430,7 @@ public sealed class PARWaituntilProcess : PARProcess
 
     public override List<PARConfiguration> MoveOneStep(LTS.PARConfiguration eStep)
     {
-        List<PARConfiguration> finalResuoits = new List<PARConfiguration>();
+        List<PARConfiguration> finalResults = new List<PARConfiguration>();
 
         List<PARConfiguration> results = Process.MoveOneStep(eStep);
         string parS = Parameter.ToString();
@@ -445,7 +445,7 @@ public sealed class PARWaituntilProcess : PARProcess
                 Constraint p2Constraint = p.TheConstraint.Clone();
                 p2Constraint.AddParInequality(TimerID, TimerOperationType.GreaterThanOrEqualTo, parS);
                 p.TheConstraint = p2Constraint;
-                finalResuoits.Add(p);
+                finalResults.Add(p);
 
 
                 // The waiting branch is cloned from the step as it was, without the at-least bound
@@ -460,18 +460,18 @@ public sealed class PARWaituntilProcess : PARProcess
                     p2Constraint);
                 // The waiting step keeps the atomic setting of the terminating step it replaces.
                 waitress.IsAtomic = p.IsAtomic; //this line must not be omitted, becuase of the atomic setting
-                finalResuoits.Add(waitress);
+                finalResults.Add(waitress);
             }
             else
             {
                 // Any other step of Process keeps the wait-until around its successor.
                 p.Process = new PARWaituntilProcess(p.Process, Parameter, TimerID);
-                finalResuoits.Add(p);
+                finalResults.Add(p);
             }
         }
 
 
-        return finalResuoits;
+        return finalResults;
     }
 
 

@@ -228,7 +228,7 @@ namespace PAT.PAR.Ultility
 
             // Init sets all N discs on column 1 and empties the other two before any move is
             // tried.
-            content.AppendLine("Init()=ini{size[1]=N;size[2]=0;size[3]=0;" + LoadHanoiTowerUltil1(1,n) + "}->Skip;");
+            content.AppendLine("Init()=ini{size[1]=N;size[2]=0;size[3]=0;" + HanoiTowerFill(1,n) + "}->Skip;");
 
             // A move is allowed when the source column is not empty and either its top disc is
             // smaller than the target's top disc or the target is empty; an empty target has size
@@ -277,7 +277,7 @@ namespace PAT.PAR.Ultility
             content.AppendLine("System1()=Move();System1();");
             // The goal only asks that column 3 holds the full stack; the other columns are not
             // tested, which is enough because every disc is accounted for there.
-            content.AppendLine("#define goal (" + LoadHanoiTowerUltil2(3, n) + ");");
+            content.AppendLine("#define goal (" + HanoiTowerGoal(3, n) + ");");
             content.AppendLine("#assert System() reaches goal;");
 
 
@@ -290,7 +290,7 @@ namespace PAT.PAR.Ultility
         /// Returns the assignments that stack discs N down to 1 on the given column; an N of zero
         /// or less returns an empty string.
         /// </summary>
-        private static string LoadHanoiTowerUltil1(int column, int N)
+        private static string HanoiTowerFill(int column, int N)
         {
             string v = string.Empty;
             for (int i = 1; i <= N; i++)
@@ -307,7 +307,7 @@ namespace PAT.PAR.Ultility
         /// <summary>
         /// Returns the goal test that the given column holds discs N down to 1 from the bottom.
         /// </summary>
-        private static string LoadHanoiTowerUltil2(int column, int N)
+        private static string HanoiTowerGoal(int column, int N)
         {
             string v = string.Empty;
             for (int i = 1; i <= N; i++)
