@@ -751,12 +751,12 @@ namespace PAT.PAR.LTS
             {
                 // We compare the two clock lists until the first difference, meaning we should rename clocks
                 // Find the maximum variable in the two lists
-                byte numberOfClockVariables = (byte)0;
+                byte numberOfClockVariables = 0;
                 Dictionary<byte, byte> ClockVariableMapping = new Dictionary<byte, byte>();
 
                 //* The list is normally sorted in increasing order.
                 // We assume that there cannot be any clock decreasing.
-                byte newNumberOfClockVariables = (byte)(1);
+                byte newNumberOfClockVariables = 1;
 
                 // Clocks get compact new numbers from 1 in order of first appearance in
                 // OldClockList. For [2,0,1,1,2], the mapping is 2→1, 0→2, 1→3, and duplicates keep

@@ -152,7 +152,7 @@ namespace PAT.PAR.LTS
                 // While parsing, the indexed form is kept and only the definition has its
                 // constants cleared. The branches are expanded only once parsing is over.
                 if (SpecificationBase.IsParsing)
-                    return new IndexChoice((IndexedProcess)IndexedProcessDefinition.ClearConstant(constMapping));
+                    return new IndexChoice(IndexedProcessDefinition.ClearConstant(constMapping));
                 processes = IndexedProcessDefinition.GetIndexedProcesses(constMapping);
             }
             List<PARProcess> resultingProcesses = new List<PARProcess>();
@@ -215,8 +215,7 @@ namespace PAT.PAR.LTS
 
             if (hasNewProcess)
             {
-                IndexChoice result = new IndexChoice(resultingProcess);
-                return result;
+                return new IndexChoice(resultingProcess);
             }
 
             // Returning null tells the caller to keep this instance.

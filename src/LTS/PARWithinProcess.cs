@@ -61,8 +61,7 @@ namespace PAT.PAR.LTS
 
         public override List<string> GetGlobalVariables()
         {
-            List<string> vars = FirstProcess.GetGlobalVariables();
-            return vars;
+            return FirstProcess.GetGlobalVariables();
         }
 
         public override List<string> GetChannels()

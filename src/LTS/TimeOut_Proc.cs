@@ -63,7 +63,7 @@ namespace PAT.PAR.LTS
 
             // The handover fires exactly when the clock equals the delay, e.g. at clock 5 for a
             // delay of 5.
-            results.Add(new PARConfiguration(SecondProcess, "τ", "[timeout[" + delayValue + "]]", (Valuation)eStep.GlobalEnv,false,false,theConstraint));
+            results.Add(new PARConfiguration(SecondProcess, "τ", "[timeout[" + delayValue + "]]", eStep.GlobalEnv,false,false,theConstraint));
 
             return results;
         }
@@ -230,8 +230,7 @@ public sealed class Interrupt : PARProcess
             // as a whole.
             if (p.Event != "terminate")
             {
-                Interrupt interrupt = new Interrupt(p.Process, SecondProcess);
-                p.Process = interrupt;
+                p.Process = new Interrupt(p.Process, SecondProcess);
             }
         }
 
@@ -246,8 +245,7 @@ public sealed class Interrupt : PARProcess
             // available afterwards.
             if (p.Event == "τ")
             {
-                Interrupt exit = new Interrupt(FirstProcess, p.Process);
-                p.Process = exit;
+                p.Process = new Interrupt(FirstProcess, p.Process);
             }
 
             results.Add(p);
@@ -268,8 +266,7 @@ public sealed class Interrupt : PARProcess
             PARConfiguration p = results[i];
             if (p.Event != "terminate")
             {
-                Interrupt interrupt = new Interrupt(p.Process, SecondProcess);
-                p.Process = interrupt;
+                p.Process = new Interrupt(p.Process, SecondProcess);
             }
         }
 
@@ -291,8 +288,7 @@ public sealed class Interrupt : PARProcess
             PARConfiguration p = results[i];
             if (p.Event != "terminate")
             {
-                Interrupt interrupt = new Interrupt(p.Process, SecondProcess);
-                p.Process = interrupt;
+                p.Process = new Interrupt(p.Process, SecondProcess);
             }
         }
 
@@ -396,11 +392,11 @@ public sealed class PARWaituntilProcess : PARProcess
 
     public PARProcess Process;
 
-    public PAT.Common.Classes.Expressions.ExpressionClass.Variable Parameter;
+    public Variable Parameter;
 
     public byte TimerID;
 
-    public PARWaituntilProcess(PARProcess process, PAT.Common.Classes.Expressions.ExpressionClass.Variable parameter, byte timerID)
+    public PARWaituntilProcess(PARProcess process, Variable parameter, byte timerID)
     {
         Process = process;
         Parameter = parameter;
@@ -415,8 +411,7 @@ public sealed class PARWaituntilProcess : PARProcess
 
     public override List<string> GetGlobalVariables()
     {
-        List<string> vars = Process.GetGlobalVariables();
-        return vars;
+        return Process.GetGlobalVariables();
     }
 
 
@@ -428,13 +423,13 @@ public sealed class PARWaituntilProcess : PARProcess
 
 
 
-    public override List<PARConfiguration> MoveOneStep(LTS.PARConfiguration eStep)
+    public override List<PARConfiguration> MoveOneStep(PARConfiguration eStep)
     {
         List<PARConfiguration> finalResults = new List<PARConfiguration>();
 
         List<PARConfiguration> results = Process.MoveOneStep(eStep);
         string parS = Parameter.ToString();
-        foreach (LTS.PARConfiguration p in results)
+        foreach (PARConfiguration p in results)
         {
             // Termination splits into two branches: end now if the clock is already at least
             // Parameter, or wait first with the clock at most Parameter.
@@ -456,7 +451,7 @@ public sealed class PARWaituntilProcess : PARProcess
                 p2Constraint.AddParInequality(TimerID, TimerOperationType.LessThanOrEqualTo, parS);
                 PARConfiguration waitress = new PARConfiguration(new PARWaitProcess(Parameter,
                     TimerID), "τ",
-                    "[waituntil[" + Parameter + "]]", (PAT.Common.Classes.Expressions.Valuation)p.GlobalEnv, false, true,
+                    "[waituntil[" + Parameter + "]]", p.GlobalEnv, false, true,
                     p2Constraint);
                 // The waiting step keeps the atomic setting of the terminating step it replaces.
                 waitress.IsAtomic = p.IsAtomic; //this line must not be omitted, becuase of the atomic setting
