@@ -5,7 +5,7 @@ using static PAT.PAR.Tests.Models;
 
 namespace PAT.PAR.Tests
 {
-    /// <summary>The zone operations the jobs rest on, through Constraint.</summary>
+    /// <summary>The zone operations the assertions rest on, through Constraint.</summary>
     public class ConstraintTests
     {
         /// <summary>The parameter constraint left by a clock, started and delayed, with x1 op 5 and x1 parOp p.</summary>

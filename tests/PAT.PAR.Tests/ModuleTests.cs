@@ -18,8 +18,8 @@ using static PAT.PAR.Tests.Models;
 
 namespace PAT.PAR.Tests
 {
-    /// <summary>Each job run as the host runs it: construct, Initialize, RunVerification, GetResultString.</summary>
-    public class JobTests
+    /// <summary>The module's parts used as the host uses them; each assertion: construct, Initialize, RunVerification, GetResultString.</summary>
+    public class ModuleTests
     {
         static List<KeyValuePair<string, Expression>> Reference(params (string name, int value)[] values)
         {
@@ -171,7 +171,7 @@ namespace PAT.PAR.Tests
             Assert.Contains("//the button class", Examples.LoadLightControlSystem());
             Assert.NotEqual(Examples.LoadParFischer(2, 1, 2), Examples.LoadParFischer(3, 1, 2));
 
-            // The cube starts with nine facelets of each colour, and each job frees every machine it takes.
+            // The cube starts with nine facelets of each colour, and each job of the job shop frees every machine it takes.
             string cube = Examples.LoadRubiksCube();
             int start = cube.IndexOf("var Cubix = [");
             string cubix = cube.Substring(start, cube.IndexOf("];", start) - start);
