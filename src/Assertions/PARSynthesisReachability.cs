@@ -46,12 +46,12 @@ namespace PAT.PAR.Assertions
         /// </summary>
         public override void RunVerification()
         {
-            Dictionary<string, PARConfiguration> visited = new Dictionary<string, PARConfiguration>();
+            HashSet<string> visited = new HashSet<string>();
             HashSet<string> found = new HashSet<string>();
             Queue<PARConfiguration> pending = new Queue<PARConfiguration>();
             PARConfiguration init = InitialStep as PARConfiguration;
             pending.Enqueue(init);
-            visited.Add(init.GetID(), init);
+            visited.Add(init.GetID());
             Constraints = new List<Constraint>();
             int transitions = 0;
             while (pending.Count != 0)
@@ -66,10 +66,8 @@ namespace PAT.PAR.Assertions
                 foreach (PARConfiguration next in s.MakeOneMove())
                 {
                     transitions++;
-                    string id = next.GetID();
-                    if (visited.ContainsKey(id)) continue;
-                    visited.Add(id, next);
-                    pending.Enqueue(next);
+                    if (visited.Add(next.GetID()))
+                        pending.Enqueue(next);
                 }
             }
             VerificationOutput.VerificationResult = Constraints.Count != 0 ? VerificationResultType.VALID : VerificationResultType.INVALID;
